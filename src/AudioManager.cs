@@ -10,6 +10,17 @@ public class AudioManager : MonoBehaviour
 {
     public static AudioManager Instance;
 
+    /// <summary>
+    /// AudioCp indexes named by use; each is the index that other screens pass as a number for
+    /// the same purpose.
+    /// </summary>
+    public static class Audio
+    {
+        public const int Click2 = 1;
+        public const int ClickMid = 5;
+        public const int Save = 6;
+    }
+
     public AudioClip[] AudioCp;
 
     /// <summary>
