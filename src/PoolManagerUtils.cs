@@ -5,7 +5,7 @@ using UnityEngine;
 /// 对象池：按名字（或 PoolKey）缓存同一模板的实例，取出时激活，放回时隐藏并挂在池子下。
 /// dynamicUnitPool 按预制体缓存任意物体。
 /// </summary>
-public class PoolManagerUtils
+public static class PoolManagerUtils
 {
     /// <summary>
     /// 固定的池子名字

@@ -101,7 +101,12 @@ namespace UnityEngine
         public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogWarning(object message) => Engine.Output("[warning] " + message);
         public static void LogError(object message) => Engine.Output("[error] " + message);
-        public static void LogException(Exception e) => Engine.Output("[exception] " + e);
+        /// <summary>The exception and the frame that threw it, on one line.</summary>
+        public static void LogException(Exception e)
+        {
+            var frame = e.StackTrace?.Split('\n').FirstOrDefault()?.Trim();
+            Engine.Output("[exception] " + e.GetType().Name + ": " + e.Message + " " + frame);
+        }
     }
 
     public static class Random
