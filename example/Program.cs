@@ -25,7 +25,7 @@ public static class Program
             if (line.Length == 0 || line.StartsWith("#")) continue;
             Console.WriteLine("> " + line);
             try { Execute(line); }
-            catch (Exception e) { Console.WriteLine("! " + e.Message); }
+            catch (Exception e) { Console.WriteLine("! " + e.Message + " " + e.StackTrace?.Split('\n')[0].Trim()); }
             if (!Engine.QuitRequested) Run(1);
         }
         PlayerPrefs.Save();

@@ -120,7 +120,8 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var list = new List<T>();
-            Engine.Walk(this, g => includeInactive || g.activeInHierarchy, g => list.AddRange(g.GetComponents<T>()));
+            // Inactive children are skipped; the object it is called on is always searched.
+            Engine.Walk(this, g => includeInactive || g == this || g.activeSelf, g => list.AddRange(g.GetComponents<T>()));
             return list.ToArray();
         }
         public T GetComponentInParent<T>()
