@@ -185,6 +185,8 @@ public static class Program
             tile.OnPointerEnter(new PointerEventData());
             Engine.Frame();
         }
+        var trail = GameScene.LR_Finger;
+        Console.WriteLine("trail " + string.Join(" ", Enumerable.Range(0, trail.positionCount).Select(i => trail.GetPosition(i)).Where((p, i) => i % 10 == 0)));
         Input.SetKey(KeyCode.Mouse0, false);
         path[0].OnPointerUp(new PointerEventData());
     }

@@ -41,10 +41,24 @@ public class HostRun
     public Dictionary<string, string> Prefs => File.ReadAllLines(Path.Combine(DataPath, "playerprefs.txt"))
         .Select(l => l.Split('\t')).ToDictionary(p => p[0], p => p[2]);
 
-    /// <summary>The output that follows the echo of the given command line ("> call ...").</summary>
-    public string After(string command)
+    /// <summary>The output after the echoes of the given commands, found one after another.</summary>
+    public string After(params string[] commands)
     {
-        int i = Output.IndexOf("> " + command, StringComparison.Ordinal);
-        return i < 0 ? "" : Output.Substring(i);
+        int i = 0;
+        foreach (var command in commands)
+        {
+            i = Output.IndexOf("> " + command, i, StringComparison.Ordinal);
+            if (i < 0) return "";
+            i += command.Length;
+        }
+        return Output.Substring(i);
+    }
+
+    /// <summary>The output between the given command's echo and the next command.</summary>
+    public string Of(params string[] commands)
+    {
+        var rest = After(commands);
+        int end = rest.IndexOf("\n> ", StringComparison.Ordinal);
+        return end < 0 ? rest : rest.Substring(0, end);
     }
 }
