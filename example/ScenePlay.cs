@@ -39,6 +39,15 @@ public static partial class MainScene
         curve.point1 = Child(path.transform, "point1").transform;
         curve.point2 = Child(path.transform, "point2").transform;
         curve.point2.localPosition = new Vector3(2, 5, 0);
+        WireSuccess(screens);
+    }
+
+    // The chapter gift on the level-complete screen shows as a labelled image.
+    static void WireSuccess(List<SceneCtrl> screens)
+    {
+        var success = Screen<SuccessScene>(screens);
+        success.GiftObj = Child(success.transform, "GiftObj", typeof(CanvasGroup), typeof(Image));
+        Child(success.GiftObj.transform, "Text", typeof(Text)).GetComponent<Text>().text = "礼物";
     }
 
     static void Extra(GameObject g, System.Type type)

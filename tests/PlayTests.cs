@@ -22,6 +22,7 @@ public class PlayTests
         Assert.Contains("Empty(Clone)[1]/text = 学", run.Of("drag 大 学", "drag 大 学", "show"));
         Assert.Contains("你已经找到这个词语啦!", run.Of("drag 大 学", "drag 大 学", "show"));
         Assert.Contains("[sound] sound11", run.Of("drag 生 大"));
+        Assert.Matches(@"trail \(-?0\.0, 1\.5, 0\.0\) \(-1\.3, -0\.[78], 0\.0\) \(1\.3, -0\.[78]", run.Of("drag 大 学 生"));
         Assert.Contains("[Success]", run.Of("drag 大 学 生", "show"));
         Assert.Contains("Game/Text_CurrentLevel = 第 2 关", run.After("call Success Continue"));
         Assert.Equal("2", run.Prefs["Chapter1"]);
@@ -32,8 +33,8 @@ public class PlayTests
     public void FinishingTheLastLevelOfAChapterUnlocksTheNextAndTheGiftSpinPaysGold()
     {
         var run = HostRun.Play("call Home Play\nwait 2\ndrag 电 话\ndrag 电 视\ndrag 电 视 机\nwait 3\nshow\n"
-            + "call Success Continue\ncall Success/GiftObj OpenGift\nwait 1\ncall GoldReward Spin\nwait 8\nshow\n", At("1_5", 5, 200));
-        Assert.Contains("Success/GiftObj", run.Of("drag 电 视 机", "show"));
+            + "call Success Continue\ncall Success OpenGift\nwait 1\ncall GoldReward Spin\nwait 8\nshow\n", At("1_5", 5, 200));
+        Assert.Contains("Success/GiftObj/Text = 礼物", run.Of("drag 电 视 机", "show"));
         Assert.Equal("2", run.Prefs["Chapter"]);
         Assert.Equal("1", run.Prefs["Chapter2"]);
         Assert.Equal("6", run.Prefs["Chapter1"]);
