@@ -155,6 +155,7 @@ public static partial class MainScene
         {
             yield return "Theme" + t + "/Empty.png";
             yield return "Theme" + t + "/Empty_Reward.png";
+            foreach (var name in ThemedNames) yield return "Theme" + t + "/" + name + ".png";
         }
     }
 

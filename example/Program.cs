@@ -59,6 +59,14 @@ public static class Program
                 field.text = string.Join(" ", parts.Skip(2));
                 break;
             case "drag": Drag(parts.Skip(1).ToArray()); break;
+            case "scroll":
+                // A drag on a loop list by dy: the content follows the finger.
+                var list = Resolve(parts[1]).GetComponent<LoopScrollRect>();
+                if (Refused(list.gameObject)) return;
+                var drag = new PointerEventData { delta = new Vector2(0, float.Parse(parts[2], CultureInfo.InvariantCulture)) };
+                list.OnBeginDrag(drag); list.OnDrag(drag); list.OnEndDrag(drag);
+                break;
+            case "get": Console.WriteLine(parts[1] + " " + parts[2] + " = " + Get(Resolve(parts[1]), parts[2])); break;
             default: Console.WriteLine("! unknown command " + parts[0]); break;
         }
     }
@@ -74,7 +82,26 @@ public static class Program
             Console.WriteLine("[" + scene + "]");
             Visit(screen, scene.ToString());
         }
+        // Other roots that show text (a dialog on a canvas of its own) are above the screens.
+        foreach (var root in Engine.AllObjects().OfType<GameObject>().Where(g => g.transform.parent == null && g.activeSelf && g.transform != Canvas && g.GetComponentInChildren<Text>() != null).ToArray())
+        {
+            Console.WriteLine("[" + root.name + "]");
+            Visit(root, root.name);
+        }
         Console.WriteLine("gold = " + GameManager.Gold);
+    }
+
+    /// <summary>`get path member`: a public property or field of the object or of its first component that has it.</summary>
+    static object Get(GameObject g, string member)
+    {
+        foreach (var c in g.GetComponents<Component>().Cast<object>().Prepend(g))
+        {
+            var p = c.GetType().GetProperty(member);
+            if (p != null) return p.GetValue(c);
+            var f = c.GetType().GetField(member);
+            if (f != null) return f.GetValue(c);
+        }
+        throw new Exception("no member " + member + " on " + g.name);
     }
 
     static void Visit(GameObject g, string path)

@@ -34,11 +34,12 @@ public class ExplanationScene : SceneCtrl
         }
     }
 
-    private string[] Array_Title = new string[] { "连接汉字", "填入方块", "使用道具", "额外词语" };
+    private string[] Array_Title = new string[] { "连接汉字", "填入方块", "使用道具", "额外词语", "每日挑战" };
     private string[] Array_Explanation = new string[] { "按一定的顺序连接汉字,形成一个词语,找出尽可能多的词语,通过关卡并获得奖励!",
                                                         "用正确的单词填入方块,有星星词语会带来金币奖励!",
                                                         "如果你觉得关卡太难,可以试试提示或洗牌的道具来帮助你过关.",
-                                                        "额外单词找不齐也可以过关,然而额外词语每找到10个,就可以获得金币奖励."};
+                                                        "额外单词找不齐也可以过关,然而额外词语每找到10个,就可以获得金币奖励.",
+                                                        "每天有五关挑战,词语的字数越多得分越高,分数达到目标就能过关,过关越多,日历上点亮的星星越多!"};
 
     public Transform Tran_Board;
     public override void OpenScene()
@@ -88,9 +89,8 @@ public class ExplanationScene : SceneCtrl
         else if(SceneManager.LastScene == SceneManager.SceneName.Daily)
         {
             MaxPage = 1;
-            // Index 6 reads past the four-entry arrays above.
-            Text_Title.text = Array_Title[6];
-            Text_Explanation.text = Array_Explanation[6];
+            Text_Title.text = Array_Title[4];
+            Text_Explanation.text = Array_Explanation[4];
             Img_Content.sprite = SpriteManager.Load(string.Format("Explanation/{0}.png", 7));
             Img_Content.SetNativeSize();
         }

@@ -83,6 +83,7 @@ public class FreeReedemScene : SceneCtrl
             if (PlayerPrefs.HasKey("AZSJSLL"))
             {
                 Tip("同种类型的兑换码只能使用一次哦～");
+                return;
             }
             else
             {
@@ -104,6 +105,7 @@ public class FreeReedemScene : SceneCtrl
             if (PlayerPrefs.HasKey("BZSJSLL"))
             {
                 Tip("同种类型的兑换码只能使用一次哦～");
+                return;
             }
             else
             {
@@ -123,6 +125,7 @@ public class FreeReedemScene : SceneCtrl
             if (PlayerPrefs.HasKey("CZSJSLL"))
             {
                 Tip("同种类型的兑换码只能使用一次哦～");
+                return;
             }
             else
             {
@@ -139,8 +142,8 @@ public class FreeReedemScene : SceneCtrl
         }
         #endregion
 
-        // Any path that leaves giveGold at 0, including an already-used code, also shows the
-        // generic error tip.
+        // A used code has shown its own tip and returned above; any other path that leaves
+        // giveGold at 0 shows the generic error tip.
         if (giveGold != 0)
         {
             ADCallBack(giveGold);

@@ -300,6 +300,7 @@ public class HomeScene : SceneCtrl
     public void OpenPackage()
     {
         AudioManager.PlaySound((int)AudioName.Click1, false);
+        SceneManager.instance.OpenScene(SceneManager.SceneName.Package);
     }
     /// <summary>
     /// 检查箱子

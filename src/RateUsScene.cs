@@ -37,6 +37,10 @@ public class RateUsScene : SceneCtrl
         starsBGs = new GameObject[5];
         starsRoot = gameObject.FindChild("Stars");
         starsBGRoot = gameObject.FindChild("StarsBG");
+        for (int i = 0; i < 5; i++)
+        {
+            stars[i] = starsRoot.transform.GetChild(i).gameObject;
+        }
         o1 = gameObject.FindChild("o1");
         o2 = gameObject.FindChild("o2");
         o3 = gameObject.FindChild("o3");

@@ -87,8 +87,8 @@ public class ShopScene : SceneCtrl
             case -100:
                 RE.SetOri();
                 AudioManager.PlaySound(6);
-                CheckPackage();
                 GameManager.Bo_NoAdv = true;
+                CheckPackage();
                 haveBuy = true;
                 break;
             case 99:

@@ -21,13 +21,12 @@ public class HostRun
             File.WriteAllLines(Path.Combine(data, "playerprefs.txt"),
                 prefs.Select(p => p.Key + "\t" + (p.Value is int ? "int" : "string") + "\t" + p.Value));
         }
-        var info = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Host.dll"))
+        var info = new ProcessStartInfo("dotnet", args.Prepend(Path.Combine(AppContext.BaseDirectory, "Host.dll")))
         {
             RedirectStandardInput = true,
             RedirectStandardOutput = true,
             WorkingDirectory = data,
         };
-        foreach (var a in args) info.ArgumentList.Add(a);
         info.Environment["GAME_DATA_PATH"] = data;
         using var process = Process.Start(info);
         process.StandardInput.Write(script);

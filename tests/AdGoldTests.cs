@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using Xunit;
+
+public class AdGoldTests
+{
+    [Fact]
+    public void WatchingAnAdPays59AndTheClickOfferPays250()
+    {
+        var run = HostRun.Play("call Home Play\ncall Game OpenFreeGold\nshow\ncall FreeGoldTip Watch\nwait 2\nshow\n"
+            + "call MainCanvas OpenScene ClickGoldTip\ncall ClickGoldTip Watch\nwait 2\nshow\n",
+            new Dictionary<string, object> { ["CurrentLevel"] = "1_2" });
+        Assert.Contains("FreeGoldTip/coinText = 59", run.After("call Game OpenFreeGold"));
+        Assert.Contains("gold = 59", run.After("call FreeGoldTip Watch"));
+        Assert.DoesNotContain("[FreeGoldTip]", run.After("call FreeGoldTip Watch"));
+        Assert.Equal("309", run.Prefs["Gold"]);
+    }
+}

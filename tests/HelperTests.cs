@@ -1,0 +1,49 @@
+using UnityEngine;
+using Xunit;
+
+public class HelperTests
+{
+    [Fact]
+    public void LevelDataDigitFormatDropsTrailingText()
+    {
+        var data = new LevelData("1", "天下人平", "天下人1平天下2尾巴", "天 下1平天");
+        Assert.Equal(new[] { "天下人", "平天下" }, data.answers);
+        Assert.Equal(new[] { "天下" }, data.bonuswords);
+    }
+
+    [Fact]
+    public void DictionaryExKeepsInsertionOrder()
+    {
+        var d = new DictionaryEx<string, int>();
+        d["b"] = 1;
+        d["a"] = 2;
+        d.Remove("b");
+        d["c"] = 3;
+        d["b"] = 4;
+        Assert.Equal(new[] { "a", "c", "b" }, d.mList);
+    }
+
+    [Fact]
+    public void CacheObjectsReleasesAResourceAtZeroUses()
+    {
+        var resource = new GameObject("Res");
+        CacheObjects.PushCache("res", resource);
+        var copy = (GameObject)CacheObjects.Instantiate(resource);
+        Assert.Equal(1, CacheObjects.GetObjectCacheInfo("res").UseTimes);
+        CacheObjects.DestoryObject(copy);
+        Assert.Null(CacheObjects.GetObjectCacheInfo("res"));
+    }
+
+    [Fact]
+    public void SoundManagerClampsItsVolumeAndTheMusicFollows()
+    {
+        new GameObject("Sound").AddComponent<SoundManager>();
+        SoundManager.PlayBGM();
+        SoundManager.SoundValue = 15;
+        Assert.Equal(10, SoundManager.SoundValue);
+        SoundManager.SoundValue = -2;
+        Assert.Equal(0, SoundManager.SoundValue);
+        SoundManager.SoundValue = 5;
+        Assert.Equal(0.4f, SoundManager.Instance.GetComponent<AudioSource>().volume, 3);
+    }
+}
