@@ -242,7 +242,7 @@ namespace UnityEngine
             {
                 var t = f.FieldType;
                 bool plain = t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || t.IsArray
-                    || (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) || (t.Attributes & TypeAttributes.Serializable) != 0;
+                    || (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) || t.IsSerializable;
                 if (plain) f.SetValue(to, CopyValue(f.GetValue(from), map));
             }
         }
@@ -264,7 +264,7 @@ namespace UnityEngine
                     return copy;
             }
             var type = v.GetType();
-            if (type.IsValueType || !(type.Attributes & TypeAttributes.Serializable) != 0) return v;
+            if (type.IsValueType || !type.IsSerializable) return v;
             var clone = Activator.CreateInstance(type, true);
             CopyFields(v, clone, map);
             return clone;
