@@ -15,6 +15,8 @@ public static class Program
     public static int Main(string[] args)
     {
         Engine.Output = line => Console.WriteLine(line);
+        // The phone has no ad to show while GAME_NO_ADS is set.
+        TJAds.AdAvailable = Environment.GetEnvironmentVariable("GAME_NO_ADS") == null;
         if (args.Length > 0) return Tools.Run(args);
         MainScene.Build();
         Run(1);

@@ -14,4 +14,14 @@ public class AdGoldTests
         Assert.DoesNotContain("[FreeGoldTip]", run.After("call FreeGoldTip Watch"));
         Assert.Equal("309", run.Prefs["Gold"]);
     }
+
+    [Fact]
+    public void WithNoAdTheHintOffersNothingAndWatchingTips()
+    {
+        var run = HostRun.PlayWithoutAds("call Home Play\ncall Game Tip\nshow\ncall Game OpenFreeGold\ncall FreeGoldTip Watch\nshow\n",
+            new Dictionary<string, object> { ["CurrentLevel"] = "1_2" });
+        Assert.DoesNotContain("[FreeGoldTip]", run.Of("call Game Tip", "show"));
+        Assert.Contains("木有广告!!!", run.Of("call FreeGoldTip Watch", "show"));
+        Assert.Contains("gold = 0", run.Of("call FreeGoldTip Watch", "show"));
+    }
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -45,5 +46,48 @@ public class HelperTests
         Assert.Equal(0, SoundManager.SoundValue);
         SoundManager.SoundValue = 5;
         Assert.Equal(0.4f, SoundManager.Instance.GetComponent<AudioSource>().volume, 3);
+    }
+
+    [Fact]
+    public void PoolHandsOutPushedInstancesAgainActive()
+    {
+        PoolManagerUtils.Init();
+        var template = new GameObject("Cell");
+        PoolManagerUtils.CreatePrefabPool("cells", template, false, 20, 0);
+        var first = PoolManagerUtils.PopPrefab("cells");
+        Assert.True(first.activeSelf);
+        PoolManagerUtils.PushPrefab("cells", first);
+        Assert.False(first.activeSelf);
+        Assert.Same(first, PoolManagerUtils.PopPrefab("cells"));
+        Assert.True(first.activeSelf);
+        Assert.NotSame(first, PoolManagerUtils.PopPrefab("cells"));
+    }
+
+    [Fact]
+    public void TimersRepeatFireOnceAndAreReplacedByName()
+    {
+        int repeats = 0, once = 0, replaced = 0;
+        TimerManager.AddTimerRepeat("repeat", 1f, a => repeats++);
+        TimerManager.AddDelayTimer("once", 0.5f, a => replaced++);
+        TimerManager.AddDelayTimer("once", 0.5f, a => once += (int)a[0], 2);
+        for (int i = 0; i < 185; i++) Engine.Frame();
+        TimerManager.Destroy("repeat");
+        Engine.Frame();
+        Assert.Equal(3, repeats);
+        Assert.Equal(2, once);
+        Assert.Equal(0, replaced);
+    }
+
+    [Fact]
+    public void SplinePassesThroughItsPointsAndDropsDestroyedOnes()
+    {
+        var spline = new GameObject("Spline").AddComponent<CurvySpline>();
+        var points = spline.Add(new[] { Vector3.zero, new Vector3(2, 2, 0), new Vector3(4, 0, 0) });
+        Assert.Contains(new Vector3(2, 2, 0), spline.GetApproximation());
+        Object.Destroy(points[1].gameObject);
+        Engine.Frame();
+        var curve = spline.GetApproximation();
+        Assert.DoesNotContain(new Vector3(2, 2, 0), curve);
+        Assert.Equal(new Vector3(4, 0, 0), curve.Last());
     }
 }

@@ -12,7 +12,12 @@ public class HostRun
     public string DataPath;
 
     /// <summary>Runs the script; prefs, when given, are saved before the start as the game would.</summary>
-    public static HostRun Play(string script, Dictionary<string, object> prefs = null, params string[] args)
+    public static HostRun Play(string script, Dictionary<string, object> prefs = null, params string[] args) => Run(script, prefs, false, args);
+
+    /// <summary>Runs the script on a phone with no ad to show.</summary>
+    public static HostRun PlayWithoutAds(string script, Dictionary<string, object> prefs) => Run(script, prefs, true, new string[0]);
+
+    static HostRun Run(string script, Dictionary<string, object> prefs, bool noAds, string[] args)
     {
         var data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(data);
@@ -28,6 +33,7 @@ public class HostRun
             WorkingDirectory = data,
         };
         info.Environment["GAME_DATA_PATH"] = data;
+        if (noAds) info.Environment["GAME_NO_ADS"] = "1";
         using var process = Process.Start(info);
         process.StandardInput.Write(script);
         process.StandardInput.Close();
