@@ -17,11 +17,11 @@ public static partial class MainScene
     {
         ["GameScene.Array_AnswerGroup"] = 3, ["GameScene.Sp_Combo"] = 4, ["GameScene.ConnectBoardSp"] = 4,
         ["GoldReward.Tran_Reward"] = 6, ["GoldReward.Text_Reward"] = 6, ["GoldReward.Tran_Coins"] = 3,
-        ["DailyScene.Img_Medals"] = 3, ["DailyData.StarObj1"] = 3, ["DailyData.StarObj2"] = 3, ["CalendarDate.Stars"] = 3,
+        ["DailyScene.Img_Medals"] = 3, ["DailyData.StarObj1"] = 3, ["DailyData.StarObj2"] = 3,
         ["ExplanationScene.Array_Points"] = 4, ["DailyScoreTip.LettersObj"] = 6, ["ShopScene.facs"] = 7,
         ["FreeGoldTipScene.needvivoHide"] = 1, ["FreeGoldTipScene.needvivoShow"] = 1, ["FinderAnim.Array_Letter"] = 3,
         ["CreateLevelScene.characters"] = 8, ["CreateLevelScene.mainWords"] = 8, ["CreateLevelScene.extraWords"] = 8,
-        ["ToggleShow.gos"] = 1, ["HomeScene.rotateSelfs"] = 1,
+        ["HomeScene.rotateSelfs"] = 1,
     };
 
     /// <summary>Components that the code fetches from the object of a field, by "Class.field".</summary>
@@ -37,6 +37,14 @@ public static partial class MainScene
     {
         var g = new GameObject(name, types);
         g.transform.SetParent(parent, false);
+        return g;
+    }
+
+    /// <summary>An image with a text child, so that the screen shows it.</summary>
+    static GameObject Label(Transform parent, string name, string text)
+    {
+        var g = Child(parent, name, typeof(Image));
+        Child(g.transform, "Text", typeof(Text)).GetComponent<Text>().text = text;
         return g;
     }
 

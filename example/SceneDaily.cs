@@ -37,8 +37,7 @@ public static partial class MainScene
 
         // Home's red tip: today's daily levels are not all done.
         var home = Screen<HomeScene>(screens);
-        home.RedTipObj = Child(home.transform, "RedTipObj", typeof(Image));
-        Child(home.RedTipObj.transform, "Text", typeof(Text)).GetComponent<Text>().text = "!";
+        home.RedTipObj = Label(home.transform, "RedTipObj", "!");
 
         // A found extra word in the list: a label with its text.
         var word = Child(Templates, "Word", typeof(Image));

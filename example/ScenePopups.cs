@@ -41,13 +41,6 @@ public static partial class MainScene
         Child(create.tip.transform, "Text", typeof(Text));
     }
 
-    static GameObject Label(Transform parent, string name, string text)
-    {
-        var g = Child(parent, name, typeof(Image));
-        Child(g.transform, "Text", typeof(Text)).GetComponent<Text>().text = text;
-        return g;
-    }
-
     static GameObject Row(Transform parent, string name, bool shown)
     {
         var row = Child(parent, name);
