@@ -65,8 +65,6 @@ namespace UnityEngine
         public string state;
         public float speed = 1;
         public void Play(string stateName) { state = stateName; }
-        public void SetTrigger(string name) { state = name; }
-        public void SetBool(string name, bool value) { }
     }
 
     public class ParticleSystem : Component
@@ -78,7 +76,6 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public Material material = new Material();
         public bool enabled = true;
     }
     public class MeshRenderer : Renderer { }
@@ -103,7 +100,6 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public bool useGravity = true;
-        public bool isKinematic;
         public Vector3 velocity;
     }
 

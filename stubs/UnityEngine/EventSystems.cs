@@ -18,9 +18,6 @@ namespace UnityEngine.EventSystems
     {
         public Vector2 position;
         public Vector2 delta;
-        public Vector2 pressPosition;
-        public GameObject pointerEnter;
-        public GameObject pointerPress;
     }
 
     public interface IEventSystemHandler { }

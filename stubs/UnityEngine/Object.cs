@@ -33,7 +33,6 @@ namespace UnityEngine
         string objectName = "";
 
         public virtual string name { get => objectName; set => objectName = value; }
-        public int GetInstanceID() => id;
 
         static bool IsNull(Object o) => o is null || o.destroyed;
         public static implicit operator bool(Object o) => !IsNull(o);
@@ -49,7 +48,6 @@ namespace UnityEngine
 
         public static void Destroy(Object o, float t = 0) { if (!IsNull(o)) Engine.DestroyLater(o, t); }
         public static void DestroyImmediate(Object o) { if (!IsNull(o)) Engine.DestroyNow(o); }
-        public static void DontDestroyOnLoad(Object o) { }
 
         public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null, false, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Instantiate(original, parent, false);
@@ -150,7 +148,6 @@ namespace UnityEngine
             return null;
         }
         public bool CompareTag(string t) => tag == t;
-        public void SendMessage(string method) => components.OfType<MonoBehaviour>().ToList().ForEach(m => Engine.Call(m, method));
     }
 
     public class Component : Object
@@ -202,7 +199,6 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, c => c.Contains(routine));
         public void StopAllCoroutines() => Engine.StopCoroutines(this, c => true);
         public void Invoke(string methodName, float time) => Engine.Invoke(this, methodName, time, -1);
-        public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.Invoke(this, methodName, time, repeatRate);
         public void CancelInvoke() => Engine.CancelInvoke(this, null);
         public void CancelInvoke(string methodName) => Engine.CancelInvoke(this, methodName);
         public bool IsInvoking(string methodName) => Engine.IsInvoking(this, methodName);
@@ -284,7 +280,6 @@ namespace UnityEngine
             else rotation = Quaternion.Euler(euler) * rotation;
         }
         public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
-        public void Translate(Vector3 v) => position += v;
 
         /// <summary>Finds a child by name or by a path of names ("a/b"); inactive children too.</summary>
         public Transform Find(string path)
@@ -307,11 +302,6 @@ namespace UnityEngine
         }
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
         public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public bool IsChildOf(Transform p)
-        {
-            for (var t = this; t != null; t = t.parentTransform) if (t == p) return true;
-            return false;
-        }
     }
 
     /// <summary>Every transform here is a RectTransform: anchors, pivot and size are kept as values;
@@ -331,10 +321,5 @@ namespace UnityEngine
         public Vector3 anchoredPosition3D { get => localPosition; set => localPosition = value; }
         public Vector2 offsetMin, offsetMax;
         public Rect rect => new Rect(-pivot.x * m_SizeDelta.x, -pivot.y * m_SizeDelta.y, m_SizeDelta.x, m_SizeDelta.y);
-        public enum Axis { Horizontal, Vertical }
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            if (axis == Axis.Horizontal) m_SizeDelta.x = size; else m_SizeDelta.y = size;
-        }
     }
 }

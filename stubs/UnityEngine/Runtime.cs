@@ -19,7 +19,6 @@ namespace UnityEngine
         public static float unscaledTime { get; private set; }
         public static float deltaTime => FrameLength * timeScale;
         public static float unscaledDeltaTime => FrameLength;
-        public static float realtimeSinceStartup => unscaledTime;
         internal static void Advance()
         {
             frameCount++;
@@ -39,9 +38,6 @@ namespace UnityEngine
         public static bool GetKey(KeyCode k) => held.Contains(k);
         public static bool GetKeyDown(KeyCode k) => down.Contains(k);
         public static bool GetKeyUp(KeyCode k) => up.Contains(k);
-        public static bool GetMouseButton(int b) => GetKey(KeyCode.Mouse0 + b);
-        public static bool GetMouseButtonDown(int b) => GetKeyDown(KeyCode.Mouse0 + b);
-        public static bool GetMouseButtonUp(int b) => GetKeyUp(KeyCode.Mouse0 + b);
         /// <summary>The host presses or releases a key for the next frame.</summary>
         public static void SetKey(KeyCode k, bool pressed)
         {
@@ -98,8 +94,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Engine.Output("[log] " + message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
-        public static void LogWarning(object message) => Engine.Output("[warning] " + message);
         public static void LogError(object message) => Engine.Output("[error] " + message);
         /// <summary>The exception and the frame that threw it, on one line.</summary>
         public static void LogException(Exception e)
@@ -123,7 +117,6 @@ namespace UnityEngine
     {
         public TextAsset(string text) { this.text = text; }
         public string text { get; }
-        public byte[] bytes => Encoding.UTF8.GetBytes(text);
     }
 
     public static class Resources
@@ -158,7 +151,7 @@ namespace UnityEngine
                     var p = line.Split('\t');
                     if (p.Length < 3) continue;
                     var v = Unescape(string.Join("\t", p.Skip(2)));
-                    values[Unescape(p[0])] = p[1] == "int" ? int.Parse(v) : p[1] == "float" ? float.Parse(v, System.Globalization.CultureInfo.InvariantCulture) : (object)v;
+                    values[Unescape(p[0])] = p[1] == "int" ? int.Parse(v) : (object)v;
                 }
                 return values;
             }
@@ -168,23 +161,18 @@ namespace UnityEngine
 
         static void Set(string key, object v) { Values[key] = v; changed = true; }
         public static void SetInt(string key, int v) => Set(key, v);
-        public static void SetFloat(string key, float v) => Set(key, v);
         public static void SetString(string key, string v) => Set(key, v ?? "");
         public static int GetInt(string key, int d = 0) => Values.TryGetValue(key, out var v) && v is int i ? i : d;
-        public static float GetFloat(string key, float d = 0) => Values.TryGetValue(key, out var v) && v is float f ? f : d;
         public static string GetString(string key, string d = "") => Values.TryGetValue(key, out var v) && v is string s ? s : d;
         public static bool HasKey(string key) => Values.ContainsKey(key);
         public static void DeleteKey(string key) { if (Values.Remove(key)) changed = true; }
-        public static void DeleteAll() { Values.Clear(); changed = true; }
 
         public static void Save()
         {
             var sb = new StringBuilder();
             foreach (var kv in Values)
             {
-                string type = kv.Value is int ? "int" : kv.Value is float ? "float" : "string";
-                string text = kv.Value is float f ? f.ToString(System.Globalization.CultureInfo.InvariantCulture) : kv.Value.ToString();
-                sb.Append(Escape(kv.Key)).Append('\t').Append(type).Append('\t').Append(Escape(text)).Append('\n');
+                sb.Append(Escape(kv.Key)).Append('\t').Append(kv.Value is int ? "int" : "string").Append('\t').Append(Escape(kv.Value.ToString())).Append('\n');
             }
             File.WriteAllText(FilePath, sb.ToString());
             changed = false;

@@ -26,8 +26,6 @@ namespace UnityEngine
     {
         public readonly string url;
         public string text { get { return ""; } }
-        public string error { get { return null; } }
-        public bool isDone { get { return true; } }
         public override bool keepWaiting { get { return false; } }
 
         public WWW(string url, byte[] postData)
