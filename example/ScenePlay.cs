@@ -10,7 +10,8 @@ public static partial class MainScene
         var game = Screen<GameScene>(screens);
         game.UICam = Child(game.transform, "UICam").AddComponent<Camera>();
 
-        // Templates: a letter tile, an answer row with its slot, a letter of the connected word.
+        // Templates: a letter tile, an answer row with its slot, a letter of the connected word, the
+        // daily score effect.
         var letter = Add<Letter>(Templates, "Letter");
         letter.Img_Latter.gameObject.AddComponent<Animation>();
         game.Pref_Letter = letter;
@@ -26,7 +27,7 @@ public static partial class MainScene
 
         game.AnswerGroup = Child(game.transform, "AnswerGroup").AddComponent<VerticalLayoutGroup>();
         game.HAnswerGroup = Child(game.transform, "HAnswerGroup").AddComponent<HorizontalLayoutGroup>();
-        Extras["GameScene.Tran_ScoreEffect"] = new[] { typeof(ParticleSystem) };
+        game.Tran_ScoreEffect = Child(Templates, "ScoreEffect", typeof(ParticleSystem)).transform;
 
         // The path that a collected extra word flies along.
         var path = Child(game.transform, "curvySpline2");
