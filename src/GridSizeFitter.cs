@@ -13,11 +13,7 @@ public class GridSizeFitter : MonoBehaviour
     public void StartFit()
     {
         LoopScrollRect scroll = GetComponent<LoopScrollRect>();
-        if (scroll == null)
-        {
-            return;
-        }
-        GridLayoutGroup grid = scroll.content != null ? scroll.content.GetComponent<GridLayoutGroup>() : null;
+        GridLayoutGroup grid = scroll.content.GetComponent<GridLayoutGroup>();
         if (grid != null && grid.constraintCount > 0)
         {
             Rect view = ((RectTransform)transform).rect;

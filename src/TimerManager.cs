@@ -61,10 +61,7 @@ public static class TimerManager
     /// </summary>
     public static void Destroy(string name)
     {
-        if (name != null)
-        {
-            dic_Timer.Remove(name);
-        }
+        dic_Timer.Remove(name);
     }
 
     private static void Add(string name, float interval, bool repeat, Action<object[]> callBack, object[] args)
@@ -76,7 +73,7 @@ public static class TimerManager
         timer.elapsed = 0;
         timer.repeat = repeat;
         timer.callBack = callBack;
-        timer.args = args ?? new object[0];
+        timer.args = args;
         // Replaces a running timer of the same name, which starts counting again from zero.
         dic_Timer[name] = timer;
     }
@@ -95,10 +92,6 @@ public static class TimerManager
 
     private static void Tick(float deltaTime)
     {
-        if (dic_Timer.Count == 0)
-        {
-            return;
-        }
         // A snapshot, since callbacks may add, replace or destroy timers.
         List<Timer> list = new List<Timer>(dic_Timer.Values);
         foreach (Timer timer in list)
@@ -116,25 +109,14 @@ public static class TimerManager
             }
             if (timer.repeat)
             {
-                // Fires once per frame at most; the remainder carries on to the next interval.
-                timer.elapsed = timer.interval > 0 ? Mathf.Max(0, timer.elapsed - timer.interval) % timer.interval : 0;
+                timer.elapsed -= timer.interval;
             }
             else
             {
                 // Removed before the call, so the callback may add a timer under the same name.
                 dic_Timer.Remove(timer.name);
             }
-            try
-            {
-                if (timer.callBack != null)
-                {
-                    timer.callBack(timer.args);
-                }
-            }
-            catch (Exception e)
-            {
-                Debug.LogError("[TimerManager] " + timer.name + ": " + e);
-            }
+            timer.callBack(timer.args);
         }
     }
 }

@@ -14,10 +14,6 @@ public static class UnityExtensions
     /// <returns>先序遍历中第一个同名的子物体，找不到返回 null</returns>
     public static GameObject FindChild(this GameObject go, string name)
     {
-        if (go == null)
-        {
-            return null;
-        }
         Transform found = FindInChildren(go.transform, name);
         return found != null ? found.gameObject : null;
     }
