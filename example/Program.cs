@@ -144,13 +144,15 @@ public static class Program
     }
 
     /// <summary>A touch does not reach an object in a screen that is not the top open one, while
-    /// ForbidClick is up, or where a raycast filter on it or its parents says no.</summary>
+    /// ForbidClick is up, on a Selectable that is not interactable, or where a raycast filter on it
+    /// or its parents says no.</summary>
     static bool Refused(GameObject g)
     {
         string why = null;
         SceneCtrl screen = g.GetComponentInParent<SceneCtrl>();
         if (!g.activeInHierarchy) why = "it is not shown";
         else if (Canvas.Find("ForbidClick").gameObject.activeSelf) why = "ForbidClick is up";
+        else if (g.GetComponent<Selectable>() is Selectable selectable && !selectable.interactable) why = g.name + " is not interactable";
         else if (screen != null && (SceneManager.SceneList.Count == 0 || SceneManager.instance.Scenes[(int)SceneManager.CurrentScene] != screen))
             why = "its screen " + screen.name + " is not the top open one";
         else
@@ -169,14 +171,19 @@ public static class Program
 
     static void Call(GameObject g, string method, string[] args)
     {
-        var candidates = g.GetComponents<MonoBehaviour>()
-            .SelectMany(c => c.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
-                .Where(m => m.Name == method && m.GetParameters().Count(p => !p.IsOptional && p.ParameterType != typeof(PointerEventData)) <= args.Length
-                    && m.GetParameters().Length >= args.Length)
-                .Select(m => (c, m)))
-            .ToList();
+        // The method is looked up on the object, then up its parents, as a button's click reaches its screen.
+        var candidates = new List<(MonoBehaviour c, MethodInfo m)>();
+        for (var t = g.transform; t != null && candidates.Count == 0; t = t.parent)
+        {
+            candidates = t.GetComponents<MonoBehaviour>()
+                .SelectMany(c => c.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+                    .Where(m => m.Name == method && m.GetParameters().Count(p => !p.IsOptional && p.ParameterType != typeof(PointerEventData)) <= args.Length
+                        && m.GetParameters().Length >= args.Length)
+                    .Select(m => (c, m)))
+                .ToList();
+        }
         if (candidates.Count == 0) throw new Exception("no public method " + method + " on " + g.name);
-        if (g.GetComponentInParent<SceneCtrl>() != null && Refused(g)) return;
+        if ((g.GetComponentInParent<SceneCtrl>() != null || g.GetComponent<Selectable>() != null) && Refused(g)) return;
         var (target, info) = candidates[0];
         var ps = info.GetParameters();
         var values = new object[ps.Length];

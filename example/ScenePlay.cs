@@ -18,6 +18,8 @@ public static partial class MainScene
         var answer = Child(Templates, "EmptyAnswer", typeof(HorizontalLayoutGroup)).AddComponent<EmptyAnswer>();
         var slot = Child(Templates, "Empty", typeof(Image), typeof(Animation)).AddComponent<Empty>();
         Fill(slot);
+        // The slot's letter image starts hidden, as in the prefab: ShowTip reads an enabled one as shown.
+        slot.Img_Word.enabled = false;
         answer.Pref_Empty = slot;
         Fill(answer);
         game.Pref_EA = answer;

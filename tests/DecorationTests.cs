@@ -13,6 +13,12 @@ public class DecorationTests
         Assert.Equal("False", run.Prefs["GDPRDialog.Result"]);
         Assert.Equal("True", run.Prefs["GDPRDialog.DontShowAgain"]);
 
+        // Unticked before No: the checkmark hides and the choice is saved.
+        var unticked = HostRun.Play("call GDPRDialog Show\ncall GDPRDialog/AndroidView/DontShow OnPointerClick\n"
+            + "get GDPRDialog/AndroidView/DontShow/Checkmark activeSelf\ncall GDPRDialog No\n");
+        Assert.Contains("activeSelf = False", unticked.Output);
+        Assert.Equal("False", unticked.Prefs["GDPRDialog.DontShowAgain"]);
+
         var again = HostRun.Play("call GDPRDialog Show\nshow\n", new() { ["GDPRDialog.DontShowAgain"] = "True", ["GDPRDialog.Result"] = "False" });
         Assert.Contains("[consent] False", again.Of("call GDPRDialog Show"));
         Assert.DoesNotContain("[GDPRDialog]", again.Output);

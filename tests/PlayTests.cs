@@ -47,8 +47,12 @@ public class PlayTests
     public void HintCostsGoldOrOffersFreeGoldAndTheThirdShuffleOffersItToo()
     {
         var run = HostRun.Play("call Home Play\nwait 2\ncall Game Tip\nshow\ncall Game Tip\nshow\ncall FreeGoldTip Close\n"
-            + "call Game Reorder\ncall Game Reorder\nshow\ncall Game Reorder\nshow\n", At("1_2", 2, 150));
-        Assert.Contains("Empty(Clone)/text = 火", run.Of("call Game Tip", "show"));
+            + "drag 火 山\nshow\ncall Game Reorder\ncall Game Reorder\nshow\ncall Game Reorder\nshow\n", At("1_2", 2, 150));
+        // A hint opens one letter of the word; the word is still to be found.
+        Assert.Contains("EmptyAnswer(Clone)/Empty(Clone)/text = 火", run.Of("call Game Tip", "show"));
+        Assert.DoesNotContain("EmptyAnswer(Clone)/Empty(Clone)[1]/text", run.Of("call Game Tip", "show"));
+        Assert.Contains("EmptyAnswer(Clone)/Empty(Clone)[1]/text = 山", run.Of("drag 火 山", "show"));
+        Assert.DoesNotContain("你已经找到这个词语啦!", run.Of("drag 火 山", "show"));
         Assert.Contains("[FreeGoldTip]", run.Of("call Game Tip", "call Game Tip", "show"));
         Assert.DoesNotContain("[FreeGoldTip]", run.Of("call Game Reorder", "call Game Reorder", "show"));
         Assert.Contains("[FreeGoldTip]", run.Of("call Game Reorder", "call Game Reorder", "call Game Reorder", "show"));

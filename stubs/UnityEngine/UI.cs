@@ -73,7 +73,8 @@ namespace UnityEngine.UI
 
     public class Button : Selectable { }
 
-    public class Toggle : Selectable
+    /// <summary>A pointer click flips isOn, as a tap does.</summary>
+    public class Toggle : Selectable, IPointerClickHandler
     {
         public class ToggleEvent : UnityEvent<bool> { }
         public ToggleEvent onValueChanged = new ToggleEvent();
@@ -88,6 +89,8 @@ namespace UnityEngine.UI
                 onValueChanged.Invoke(value);
             }
         }
+
+        public void OnPointerClick(PointerEventData eventData) => isOn = !isOn;
     }
 
     public class Slider : Selectable
