@@ -71,12 +71,11 @@ public static class Tools
             var data = p[2].IndexOfAny("1234".ToCharArray()) >= 0 ? new LevelData(p[0], p[1], p[2], p.Length > 3 ? p[3] : "") : new LevelData(p[0], p[1], p[2]);
             creater.Create(data);
             Engine.Frame();
-            if (!LevelCreater.words.All(w => w.inited))
+            if (!creater.canCrossData.Contains(data))
             {
                 Console.WriteLine("level " + data.level + ": does not cross (" + string.Join(" ", LevelCreater.words.Where(w => !w.inited).Select(w => w.letters)) + " unplaced)");
                 continue;
             }
-            creater.canCrossData.Add(data);
             Console.WriteLine("level " + data.level + ":");
             // A shared letter has one object per word on the same cell; a clash would show as '?'.
             var cells = new Dictionary<(int x, int y), string>();

@@ -33,11 +33,13 @@ public class CalendarDate : MonoBehaviour
 
     void Check(int _start, int _finish, int _chooseday)
     {
-        // Cells outside [_start, _finish) are blanks before the 1st or after the month's end.
-        // Empty text also makes Choose ignore them.
+        // Cells outside [_start, _finish) are blanks before the 1st or after the month's end, with
+        // no stars. Empty text also makes Choose ignore them.
         if (ID < _start || ID >= _finish)
         {
             Content.text = string.Empty;
+            foreach (Transform star in Stars)
+                star.gameObject.SetActive(false);
             return;
         }
         // Future days of the current month dim to 0.3 alpha, which Choose rejects. With _start 10

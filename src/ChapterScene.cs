@@ -85,9 +85,10 @@ public class ChapterScene : SceneCtrl
     //创建章节
     IEnumerator IEBuildChapter()
     {
-        // The refill waits half a second after enabling, then jumps to the saved chapter.
+        // The refill waits half a second after enabling, then jumps to the saved chapter, whose
+        // cell index is one less than its 1-based number.
         yield return new WaitForSeconds(0.5f);
-        LSR_Chapter.RefillCells(CurrentChapter);
+        LSR_Chapter.RefillCells(CurrentChapter - 1);
     }
 
     public void Home()

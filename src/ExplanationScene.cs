@@ -70,7 +70,7 @@ public class ExplanationScene : SceneCtrl
 
     /// <summary>
     /// The content depends on where the user came from. Settings shows all four pages. Level 1_1
-    /// (on first play) shows two. Daily and level 1_3 show one fixed page each.
+    /// (on first play) shows two. Daily, ExtraWords and level 1_3 show one fixed page each.
     /// </summary>
     void ShowPage()
     {
@@ -92,6 +92,14 @@ public class ExplanationScene : SceneCtrl
             Text_Title.text = Array_Title[4];
             Text_Explanation.text = Array_Explanation[4];
             Img_Content.sprite = SpriteManager.Load(string.Format("Explanation/{0}.png", 7));
+            Img_Content.SetNativeSize();
+        }
+        else if (SceneManager.LastScene == SceneManager.SceneName.ExtraWords)
+        {
+            MaxPage = 1;
+            Text_Title.text = Array_Title[3];
+            Text_Explanation.text = Array_Explanation[3];
+            Img_Content.sprite = SpriteManager.Load(string.Format("Explanation/{0}.png", 4));
             Img_Content.SetNativeSize();
         }
         else

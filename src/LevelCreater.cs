@@ -64,9 +64,12 @@ public class LevelCreater : MonoBehaviour
 		for(int i=0;i<words.Count;i++){
 			done &= words[i].inited;
 		}
-		// Letter objects are built only when every word found a place.
-		if(done)
+		// Letter objects are built only when every word found a place; such a level crosses and
+		// goes on the list that CreateXML exports.
+		if(done){
 			CreatGameobjs();
+			canCrossData.Add(data);
+		}
 	}
 
 	public void CreateXML () {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Xunit;
 
 public class DailyTests
@@ -22,5 +23,24 @@ public class DailyTests
         Assert.Equal("1", run.Prefs["DailyLv" + today]);
         Assert.Equal("1", run.Prefs["DailyStarNum" + today]);
         Assert.Matches(@"Daily/Calendar/Date\[\d+\]/Star/Text = ★", run.After("call Home ToDailyScene"));
+    }
+
+    [Fact]
+    public void PagingToAMonthThatStartsLaterInTheWeekBlanksTheStarsOfTheMonthBefore()
+    {
+        // The cell of a month's 1st is its weekday + 7. Of two neighbouring months among the four
+        // the calendar shows, the one starting earlier in the week gets a starred 1st and is shown
+        // first; its cell is blank in the other.
+        var now = DateTime.Now;
+        int First(int back) => (int)new DateTime(now.AddMonths(-back).Year, now.AddMonths(-back).Month, 1).DayOfWeek + 7;
+        int k = Enumerable.Range(0, 3).First(i => First(i) != First(i + 1));
+        bool left = First(k + 1) > First(k);
+        var starred = now.AddMonths(left ? -k : -k - 1);
+        string star = "get Daily/Calendar/Date[" + First(left ? k : k + 1) + "]/Star activeSelf";
+        var run = HostRun.Play("call Home ToDailyScene\n" + string.Concat(Enumerable.Repeat("call Daily LeftArrow\n", left ? k : k + 1))
+            + star + "\ncall Daily " + (left ? "LeftArrow" : "RightArrow") + "\n" + star + "\n",
+            new Dictionary<string, object> { ["Chapter8"] = 1, ["DailyHelp"] = 0, ["DailyStarNum" + starred.Year + starred.Month + 1] = 1 });
+        Assert.Contains("activeSelf = True", run.Of(star));
+        Assert.Contains("activeSelf = False", run.Of(star, star));
     }
 }

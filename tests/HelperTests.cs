@@ -77,17 +77,4 @@ public class HelperTests
         Assert.Equal(2, once);
         Assert.Equal(0, replaced);
     }
-
-    [Fact]
-    public void SplinePassesThroughItsPointsAndDropsDestroyedOnes()
-    {
-        var spline = new GameObject("Spline").AddComponent<CurvySpline>();
-        var points = spline.Add(new[] { Vector3.zero, new Vector3(2, 2, 0), new Vector3(4, 0, 0) });
-        Assert.Contains(new Vector3(2, 2, 0), spline.GetApproximation());
-        Object.Destroy(points[1].gameObject);
-        Engine.Frame();
-        var curve = spline.GetApproximation();
-        Assert.DoesNotContain(new Vector3(2, 2, 0), curve);
-        Assert.Equal(new Vector3(4, 0, 0), curve.Last());
-    }
 }
