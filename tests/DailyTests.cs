@@ -35,9 +35,10 @@ public class DailyTests
         int First(int back) => (int)new DateTime(now.AddMonths(-back).Year, now.AddMonths(-back).Month, 1).DayOfWeek + 7;
         int k = Enumerable.Range(0, 3).First(i => First(i) != First(i + 1));
         bool left = First(k + 1) > First(k);
-        var starred = now.AddMonths(left ? -k : -k - 1);
-        string star = "get Daily/Calendar/Date[" + First(left ? k : k + 1) + "]/Star activeSelf";
-        var run = HostRun.Play("call Home ToDailyScene\n" + string.Concat(Enumerable.Repeat("call Daily LeftArrow\n", left ? k : k + 1))
+        int shown = left ? k : k + 1;
+        var starred = now.AddMonths(-shown);
+        string star = "get Daily/Calendar/Date[" + First(shown) + "]/Star activeSelf";
+        var run = HostRun.Play("call Home ToDailyScene\n" + string.Concat(Enumerable.Repeat("call Daily LeftArrow\n", shown))
             + star + "\ncall Daily " + (left ? "LeftArrow" : "RightArrow") + "\n" + star + "\n",
             new Dictionary<string, object> { ["Chapter8"] = 1, ["DailyHelp"] = 0, ["DailyStarNum" + starred.Year + starred.Month + 1] = 1 });
         Assert.Contains("activeSelf = True", run.Of(star));
