@@ -24,8 +24,8 @@ public class AudioManager : MonoBehaviour
     public AudioClip[] AudioCp;
 
     /// <summary>
-    /// These lists are static while their sources belong to Instance, so they outlive a destroyed
-    /// Instance.
+    /// These lists are static while their sources belong to Instance, so Awake empties them for a
+    /// new Instance.
     /// </summary>
     private static List<AudioSource> List_SoundAS = new List<AudioSource>();
     private static List<AudioSource> List_MusicAS = new List<AudioSource>();
@@ -210,6 +210,8 @@ public class AudioManager : MonoBehaviour
         // Every static play method goes through Instance, so none of them can be called before
         // this Awake.
         Instance = this;
+        List_SoundAS.Clear();
+        List_MusicAS.Clear();
 
         // Applies the saved master mute at startup.
         if (Switch)

@@ -31,9 +31,9 @@ public class CNLevelCreater : MonoBehaviour
     void Start()
     {
         end1 = end2 = false;
-        // Each line of the filter asset is one excluded word; lines keep any trailing '\r', so
-        // CRLF files will not match words.
-        var flit = Filtertext.text.Split('\n');
+        // Each line of the filter asset is one excluded word; '\r' is dropped, so CRLF files match
+        // words too.
+        var flit = Filtertext.text.Replace("\r", string.Empty).Split('\n');
         Filter = new List<string>();
         for (int i = 0; i < flit.Length; i++)
         {

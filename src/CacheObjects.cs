@@ -59,6 +59,8 @@ public class CacheObjects
                 GameObject go = PoolManagerUtils.PopPrefab(poolName);
                 if (go != null)
                 {
+                    go.transform.position = postion;
+                    go.transform.rotation = rotation;
                     go.transform.localScale = prefabScale;
                     return go;
                 }
@@ -81,6 +83,7 @@ public class CacheObjects
                     CacheObjects.CacheInfo cacheInfo = mCacheMaps[o];
                     // Add throws if this instance is already mapped.
                     mObjToCacheMaps.Add(obj, cacheInfo);
+                    cacheInfo.AddUseTime();
                     if (!obj.activeInHierarchy)
                     {
                         obj.SetActive(true);

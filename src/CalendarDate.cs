@@ -73,8 +73,9 @@ public class CalendarDate : MonoBehaviour
         // A space rather than empty, so Choose still accepts a starred day; only case 0 shows the
         // number.
         Content.text = " ";
-        // Stars are saved per day under year, month and day joined together. Unsaved days read 0.
-        StarNum = PlayerPrefs.GetInt("DailyStarNum" + DailyScene.CalendarYear.ToString() + DailyScene.CalendarMonth.ToString() + Day.ToString(), 0);
+        // Stars are saved per day under year, month and two-digit day joined together. Unsaved days
+        // read 0.
+        StarNum = PlayerPrefs.GetInt("DailyStarNum" + DailyScene.CalendarYear.ToString() + DailyScene.CalendarMonth.ToString() + Day.ToString("00"), 0);
         // Values outside 0-3 leave the cell with neither number nor stars.
         switch (StarNum)
         {

@@ -205,9 +205,8 @@ public class CreateLevelScene:SceneCtrl
         passWordString = new List<string>();
         extraWordString = new List<string>();
         int iGetValue = 0;
-        if (int.TryParse(characterCount.text, out iGetValue))
+        if (int.TryParse(characterCount.text, out iGetValue) && iGetValue <= characters.Count)
         {
-            // A count larger than the number of fields would index past the list and throw.
             for (int i = 0; i < iGetValue;i++)
             {
                 if(string.IsNullOrEmpty(characters[i].text))
@@ -224,7 +223,7 @@ public class CreateLevelScene:SceneCtrl
             return ;
         }
 
-        if (int.TryParse(mainWordsCount.text, out iGetValue))
+        if (int.TryParse(mainWordsCount.text, out iGetValue) && iGetValue <= mainWords.Count)
         {
             for (int i = 0; i < iGetValue; i++)
             {
@@ -249,7 +248,7 @@ public class CreateLevelScene:SceneCtrl
             return;
         }
 
-        if (int.TryParse(extraWordsCount.text, out iGetValue))
+        if (int.TryParse(extraWordsCount.text, out iGetValue) && iGetValue <= extraWords.Count)
         {
             for (int i = 0; i < iGetValue; i++)
             {

@@ -57,13 +57,13 @@ public class DailyScene : SceneCtrl
     {
         set
         {
-            // The key joins the parts with no separator and no padding, so 2024/1/11 and 2024/11/1
-            // both give "2024111" and share one key.
-            PlayerPrefs.SetInt("DailyStarNum" + CalendarYear.ToString() + CalendarMonth.ToString() + ChooseDay.ToString(), value);
+            // The key joins the parts with no separator and the day padded to two digits, so
+            // 2024/1/11 gives "2024111" and 2024/11/1 gives "20241101".
+            PlayerPrefs.SetInt("DailyStarNum" + CalendarYear.ToString() + CalendarMonth.ToString() + ChooseDay.ToString("00"), value);
         }
         get
         {
-            return PlayerPrefs.GetInt("DailyStarNum" + CalendarYear.ToString() + CalendarMonth.ToString() + ChooseDay.ToString(), 0);
+            return PlayerPrefs.GetInt("DailyStarNum" + CalendarYear.ToString() + CalendarMonth.ToString() + ChooseDay.ToString("00"), 0);
         }
     }
     public static int DailyLv
@@ -72,7 +72,7 @@ public class DailyScene : SceneCtrl
         // MonthStarCount grows only by the gain over the stored stars.
         set
         {
-            PlayerPrefs.SetInt("DailyLv" + CalendarYear.ToString() + CalendarMonth.ToString() + ChooseDay.ToString(), value);
+            PlayerPrefs.SetInt("DailyLv" + CalendarYear.ToString() + CalendarMonth.ToString() + ChooseDay.ToString("00"), value);
             if ((value+1) / 2 > StarNum)
             {
                 MonthStarCount += (value + 1) / 2 - StarNum;
@@ -81,7 +81,7 @@ public class DailyScene : SceneCtrl
         }
         get
         {
-            return PlayerPrefs.GetInt("DailyLv" + CalendarYear.ToString() + CalendarMonth.ToString() + ChooseDay.ToString(), 0);
+            return PlayerPrefs.GetInt("DailyLv" + CalendarYear.ToString() + CalendarMonth.ToString() + ChooseDay.ToString("00"), 0);
         }
     }
     /// <summary>

@@ -12,8 +12,8 @@ public class DictionaryEx<TKey, TValue> : Dictionary<TKey, TValue>
     /// </summary>
     public void Add(TKey tkey, TValue tvalue)
     {
-        mList.Add(tkey);
         base.Add(tkey, tvalue);
+        mList.Add(tkey);
     }
     public bool Remove(TKey tkey)
     {

@@ -66,6 +66,7 @@ public class FreeTipTipScene : SceneCtrl
             GameScene.instance.Tip(true);
             GameScene.instance.b_firstFreeTip = false;
         }
+        SceneManager.instance.CloseScene(SceneManager.SceneName.FreeTipTip);
     }
     public void Close()
     {

@@ -16,17 +16,16 @@ public class GameManager : MonoBehaviour
     public void InitGameData()
     {
         DataManager.Init();
-        // Compares only the day of the month, so the same date in a later month is treated as the
-        // same day.
-        if (PlayerPrefs.GetInt("CheckDay", 0) != DateTime.Now.Day)
+        // Compares the whole date as yyyyMMdd, so the same day number in a later month is a new day.
+        if (PlayerPrefs.GetInt("CheckDay", 0) != int.Parse(DateTime.Now.ToString("yyyyMMdd")))
         {
-            PlayerPrefs.SetInt("CheckDay", DateTime.Now.Day);
+            PlayerPrefs.SetInt("CheckDay", int.Parse(DateTime.Now.ToString("yyyyMMdd")));
             CheckDailyData();
         }
 
         // Runs as a coroutine so that writing many PlayerPrefs keys does not stall one frame.
         StartCoroutine(CheckExtraWords());
-        if (DateTime.Now.Day != PlayerPrefs.GetInt("NewDay", 0))
+        if (int.Parse(DateTime.Now.ToString("yyyyMMdd")) != PlayerPrefs.GetInt("NewDay", 0))
         {
             NewDay();
         }
@@ -115,7 +114,7 @@ public class GameManager : MonoBehaviour
         PlayerPrefs.DeleteKey("DailyLv3");
         PlayerPrefs.DeleteKey("DailyLv4");
         PlayerPrefs.DeleteKey("DailyLv5");
-        PlayerPrefs.SetInt("NewDay", DateTime.Now.Day);
+        PlayerPrefs.SetInt("NewDay", int.Parse(DateTime.Now.ToString("yyyyMMdd")));
     }
     public static int ThemeID
     {

@@ -314,10 +314,10 @@ public class GameScene : SceneCtrl
         if (lv>300 && !hasdadian && !DailyScene.Bo_DailyChallenge)
         {
             hasdadian = true;
-            MyFunction.DelayDo(() =>
+            StartCoroutine(MyFunction.DelayDo(() =>
             {
                 hasdadian = false;
-            },1f);
+            },1f));
         }
         DailyScoreObj.SetActive(DailyScene.Bo_DailyChallenge);
 
@@ -453,10 +453,10 @@ public class GameScene : SceneCtrl
             _l.Set(s22);
             s1++;
             // Only early players fill the lookup used by the guide hand. A repeated character
-            // would make Add throw, because dictionary keys must be unique.
+            // keeps its last tile.
             if (PlayerPrefs.GetInt("Chapter1", 0) <= 5)
             {
-                dic_Btn_Letter.Add(_l.Content, _l);
+                dic_Btn_Letter[_l.Content] = _l;
             }
         }
         DateSetting.SetLocalPositionY(AnswerGroup.transform, -100);
@@ -865,7 +865,7 @@ public class GameScene : SceneCtrl
                 {
                     // The board uses sprite 3 for any bonus word, found or not; only the tip
                     // depends on the saved value.
-                    if (PlayerPrefs.GetInt("Extra" + CurrentWords) == 0)
+                    if (PlayerPrefs.GetInt("ExtraConnectLevel" + CurrentLevel + CurrentWords, 0) == 0)
                     {
                         ConnectWordsImg.overrideSprite = ConnectBoardSp[3];
                     }

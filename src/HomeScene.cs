@@ -193,7 +193,7 @@ public class HomeScene : SceneCtrl
         createBtn.gameObject.SetActive(true);
         if (PlayerPrefs.GetInt("Chapter8", 0) >= 1)
         {
-            RedTipObj.SetActive(PlayerPrefs.GetInt("DailyLv" + DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Day.ToString(), 0) <= 4);
+            RedTipObj.SetActive(PlayerPrefs.GetInt("DailyLv" + DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Day.ToString("00"), 0) <= 4);
         }
         else
         {

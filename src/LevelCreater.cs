@@ -79,15 +79,19 @@ public class LevelCreater : MonoBehaviour
 			XmlDocument xmlDoc = new XmlDocument();
 
 			XmlElement objects = xmlDoc.CreateElement("objects");
-			// Orders by level number plus random jitter of 0 to 4, so nearby levels may trade
-			// places. Ids are then renumbered from 1 in that order.
+			// Orders by level number plus random jitter of 0 to 4, drawn once per level, so nearby
+			// levels may trade places. Ids are then renumbered from 1 in that order.
+			var jitter = new Dictionary<LevelData, int>();
+			foreach(var element in canCrossData)
+				jitter[element] = int.Parse(element.level) + Random.Range(0,5);
 			canCrossData.Sort((x,y)=>{
-				var a = int.Parse(x.level) + Random.Range(0,5);
-				var b = int.Parse(y.level) + Random.Range(0,5);
+				var a = jitter[x];
+				var b = jitter[y];
 				if(a < b)
 					return -1;
-				else
+				else if(a > b)
 					return 1;
+				return 0;
 			});
 			int index = 1;
 			foreach(var element in canCrossData){

@@ -12,7 +12,7 @@ public class LevelData
 	public string levelTotleInfo;
 
 	/// <summary>
-	/// Semicolon-separated input. Empty answers are dropped, and each letter entry keeps only its
+	/// Semicolon-separated input. Empty answers and letter entries are dropped, and each letter entry keeps only its
 	/// first character.
 	/// </summary>
 	public LevelData (string _level, string _letters, string _answers)
@@ -25,7 +25,7 @@ public class LevelData
 			};
 		}
 
-		tmp = _letters.Split (';');
+		tmp = _letters.Split (new[] { ';' }, System.StringSplitOptions.RemoveEmptyEntries);
 		letters = new char[tmp.Length];
 		for(int j=0;j<tmp.Length;j++){
 			if (!string.IsNullOrEmpty(tmp[j])) {

@@ -147,6 +147,6 @@ public class RateGameScene : SceneCtrl
         AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
 
         currentActivity.Call("startActivity", intentObject); 
-        SceneManager.instance.CloseScene(SceneManager.SceneName.RateUs);
+        SceneManager.instance.CloseScene(SceneManager.SceneName.RateGame);
     }
 }

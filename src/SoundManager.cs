@@ -134,7 +134,7 @@ public class SoundManager : MonoBehaviour
     {
         if (null!=BGMAS)
         {
-            if (SoundState && SoundValue>0)
+            if (MusicState && SoundState && SoundValue>0)
             {
                 // Music runs at 80% of the effect volume, so SoundValue 5 gives 0.4.
                 BGMAS.volume=(SoundValue/10f)*0.8f;

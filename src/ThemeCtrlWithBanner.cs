@@ -8,6 +8,7 @@ public class ThemeCtrlWithBanner : MonoBehaviour {
 	Vector3[] current;
 	public bool setBtnSprite;
 	private Button Btn;
+	private System.Action onShow, onRemove;
 
 	public static System.Action BannerDidRemoveCallback;
 	public static System.Action BannerDidShowCallback = null;
@@ -27,14 +28,14 @@ public class ThemeCtrlWithBanner : MonoBehaviour {
 		Debug.Log("Awake");
 
 		// The banner callbacks swap the active position set and re-run Check, so the layout
-		// follows the banner as it comes and goes.
-		BannerDidShowCallback += () =>
+		// follows the banner as it comes and goes, until OnDestroy takes them off.
+		BannerDidShowCallback += onShow = () =>
 		{	
 			current = ThemePosHasBanner;
 			Check();
 		};
 
-		BannerDidRemoveCallback += () =>
+		BannerDidRemoveCallback += onRemove = () =>
 		{	
 			current = ThemePos;
 			Check();
@@ -50,6 +51,12 @@ public class ThemeCtrlWithBanner : MonoBehaviour {
 	void OnDisable ()
 	{
 		GameManager.CheckTheme -= Check;
+	}
+
+	void OnDestroy ()
+	{
+		BannerDidShowCallback -= onShow;
+		BannerDidRemoveCallback -= onRemove;
 	}
 
 	void Check ()

@@ -9,13 +9,13 @@ public class DailyTests
     public void ADailyLevelReachesItsTargetAndTodayGetsAStar()
     {
         var now = DateTime.Now;
-        string today = "" + now.Year + now.Month + now.Day;
+        string today = "" + now.Year + now.Month + now.Day.ToString("00");
         var run = HostRun.Play(
             "call Home ToDailyScene\ncall Daily Play\nshow\ndrag 天 下\ndrag 太 平\ndrag 天 平\nwait 3\nshow\n" +
             "call Success Continue\ncall Game OpenMenu\ncall Menu Home\ncall Home ToDailyScene\nshow\n",
             new Dictionary<string, object>
             {
-                ["Chapter8"] = 1, ["DailyHelp"] = 0, ["DailyLv1"] = 1, ["CheckDay"] = now.Day, ["NewDay"] = now.Day,
+                ["Chapter8"] = 1, ["DailyHelp"] = 0, ["DailyLv1"] = 1, ["CheckDay"] = int.Parse(now.ToString("yyyyMMdd")), ["NewDay"] = int.Parse(now.ToString("yyyyMMdd")),
             });
         Assert.Contains("Game/Text_DailyScore = 0/45", run.Output);
         Assert.Contains("Game/Text_DailyScore = 45/45", run.After("drag 天 平"));
@@ -40,7 +40,7 @@ public class DailyTests
         string star = "get Daily/Calendar/Date[" + First(shown) + "]/Star activeSelf";
         var run = HostRun.Play("call Home ToDailyScene\n" + string.Concat(Enumerable.Repeat("call Daily LeftArrow\n", shown))
             + star + "\ncall Daily " + (left ? "LeftArrow" : "RightArrow") + "\n" + star + "\n",
-            new Dictionary<string, object> { ["Chapter8"] = 1, ["DailyHelp"] = 0, ["DailyStarNum" + starred.Year + starred.Month + 1] = 1 });
+            new Dictionary<string, object> { ["Chapter8"] = 1, ["DailyHelp"] = 0, ["DailyStarNum" + starred.Year + starred.Month + "01"] = 1 });
         Assert.Contains("activeSelf = True", run.Of(star));
         Assert.Contains("activeSelf = False", run.Of(star, star));
     }

@@ -29,9 +29,41 @@ public class HelperTests
         var resource = new GameObject("Res");
         CacheObjects.PushCache("res", resource);
         var copy = (GameObject)CacheObjects.Instantiate(resource);
-        Assert.Equal(1, CacheObjects.GetObjectCacheInfo("res").UseTimes);
+        var other = (GameObject)CacheObjects.Instantiate(resource);
         CacheObjects.DestoryObject(copy);
+        Assert.Equal(2, CacheObjects.GetObjectCacheInfo("res").UseTimes);
+        CacheObjects.DestoryObject(other);
+        CacheObjects.PopCache(resource);
         Assert.Null(CacheObjects.GetObjectCacheInfo("res"));
+    }
+
+    [Fact]
+    public void CacheObjectsNamedPoolPlacesTheObject()
+    {
+        PoolManagerUtils.Init();
+        var go = (GameObject)CacheObjects.InstantiateWithPool("placed", new GameObject("Placed"), new Vector3(1, 2, 3), Quaternion.identity);
+        Assert.Equal(new Vector3(1, 2, 3), go.transform.position);
+    }
+
+    [Fact]
+    public void AnAbsoluteCurvyRangeKeepsItsEnd()
+    {
+        Assert.Equal(5f, FluffyUnderware.Curvy.CurvyRange.Absolute(2, 5).To);
+    }
+
+    [Fact]
+    public void AudioManagerPlaysOnTheNewInstanceAfterTheOldIsDestroyed()
+    {
+        // A clip of no length has ended as soon as it starts, so its source is free again.
+        var clips = new[] { AudioClip.Create("Click", 0) };
+        var old = new GameObject("Audio").AddComponent<AudioManager>();
+        old.AudioCp = clips;
+        AudioManager.PlaySound(0);
+        Object.DestroyImmediate(old.gameObject);
+        var fresh = new GameObject("Audio").AddComponent<AudioManager>();
+        fresh.AudioCp = clips;
+        AudioManager.PlaySound(0);
+        Assert.NotNull(fresh.GetComponent<AudioSource>());
     }
 
     [Fact]

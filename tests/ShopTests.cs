@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Xunit;
 
 public class ShopTests
@@ -11,5 +12,15 @@ public class ShopTests
         Assert.DoesNotContain("Shop/adObj", run.After("call Shop Buy -1"));
         Assert.Equal("240", run.Prefs["Gold"]);
         Assert.True(run.Prefs.ContainsKey("Bo_NoAdv"));
+    }
+
+    [Fact]
+    public void ClosingWithoutBuyingAfterAShortHintOffersOneFreeHint()
+    {
+        var run = HostRun.Play("call Home Play\nwait 2\ncall Game Tip\ncall FreeGoldTip Close\ncall Game OpenShop\ncall Shop Close\nshow\n"
+            + "call FreeTipTip Watch\nwait 1\nshow\n", new Dictionary<string, object> { ["CurrentLevel"] = "1_2" });
+        Assert.Contains("[FreeTipTip]", run.Of("call Shop Close", "show"));
+        Assert.Contains("EmptyAnswer(Clone)/Empty(Clone)/text = 火", run.After("call FreeTipTip Watch"));
+        Assert.DoesNotContain("[FreeTipTip]", run.After("call FreeTipTip Watch"));
     }
 }

@@ -8,7 +8,7 @@ public class ToolTests
     {
         var dir = Directory.CreateTempSubdirectory().FullName;
         File.WriteAllText(Path.Combine(dir, "words.txt"), "天下太平\t天下第一\t天下人\t平天下\t太平洋\t天下\t太平\t下人");
-        File.WriteAllText(Path.Combine(dir, "filter.txt"), "天下第一\n");
+        File.WriteAllText(Path.Combine(dir, "filter.txt"), "天下第一\r\n");
         var run = HostRun.Play("", null, "levelgen", Path.Combine(dir, "words.txt"), "--filter", Path.Combine(dir, "filter.txt"), "--count", "6");
         var lines = File.ReadAllLines(Path.Combine(run.DataPath, "CNLevel.txt"));
         // Only the four-character generator can succeed on these words: six rows in groups of five.

@@ -92,7 +92,8 @@ namespace FluffyUnderware.Curvy
         public static CurvyRange Absolute(float from, float to)
         {
             CurvyRange result = new CurvyRange(RangeMode.Absolute, from, to);
-            result.Validate();
+            // No curve length is known here, so To is not capped.
+            result.Validate(float.MaxValue);
             return result;
         }
         /// <summary>
