@@ -13,19 +13,27 @@ public class GameManager : MonoBehaviour
         Application.targetFrameRate = 60;
     }
 
+    /// <summary>
+    /// Today's whole date as yyyyMMdd, the value saved under CheckDay and NewDay.
+    /// </summary>
+    static int Today
+    {
+        get { return int.Parse(DateTime.Now.ToString("yyyyMMdd")); }
+    }
+
     public void InitGameData()
     {
         DataManager.Init();
         // Compares the whole date as yyyyMMdd, so the same day number in a later month is a new day.
-        if (PlayerPrefs.GetInt("CheckDay", 0) != int.Parse(DateTime.Now.ToString("yyyyMMdd")))
+        if (PlayerPrefs.GetInt("CheckDay", 0) != Today)
         {
-            PlayerPrefs.SetInt("CheckDay", int.Parse(DateTime.Now.ToString("yyyyMMdd")));
+            PlayerPrefs.SetInt("CheckDay", Today);
             CheckDailyData();
         }
 
         // Runs as a coroutine so that writing many PlayerPrefs keys does not stall one frame.
         StartCoroutine(CheckExtraWords());
-        if (int.Parse(DateTime.Now.ToString("yyyyMMdd")) != PlayerPrefs.GetInt("NewDay", 0))
+        if (Today != PlayerPrefs.GetInt("NewDay", 0))
         {
             NewDay();
         }
@@ -114,7 +122,7 @@ public class GameManager : MonoBehaviour
         PlayerPrefs.DeleteKey("DailyLv3");
         PlayerPrefs.DeleteKey("DailyLv4");
         PlayerPrefs.DeleteKey("DailyLv5");
-        PlayerPrefs.SetInt("NewDay", int.Parse(DateTime.Now.ToString("yyyyMMdd")));
+        PlayerPrefs.SetInt("NewDay", Today);
     }
     public static int ThemeID
     {

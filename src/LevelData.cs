@@ -12,8 +12,8 @@ public class LevelData
 	public string levelTotleInfo;
 
 	/// <summary>
-	/// Semicolon-separated input. Empty answers and letter entries are dropped, and each letter entry keeps only its
-	/// first character.
+	/// Semicolon-separated input. Empty answers and letter entries are dropped, and each letter
+	/// entry keeps only its first character.
 	/// </summary>
 	public LevelData (string _level, string _letters, string _answers)
 	{

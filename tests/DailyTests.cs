@@ -10,12 +10,13 @@ public class DailyTests
     {
         var now = DateTime.Now;
         string today = "" + now.Year + now.Month + now.Day.ToString("00");
+        int date = int.Parse(now.ToString("yyyyMMdd"));
         var run = HostRun.Play(
             "call Home ToDailyScene\ncall Daily Play\nshow\ndrag 天 下\ndrag 太 平\ndrag 天 平\nwait 3\nshow\n" +
             "call Success Continue\ncall Game OpenMenu\ncall Menu Home\ncall Home ToDailyScene\nshow\n",
             new Dictionary<string, object>
             {
-                ["Chapter8"] = 1, ["DailyHelp"] = 0, ["DailyLv1"] = 1, ["CheckDay"] = int.Parse(now.ToString("yyyyMMdd")), ["NewDay"] = int.Parse(now.ToString("yyyyMMdd")),
+                ["Chapter8"] = 1, ["DailyHelp"] = 0, ["DailyLv1"] = 1, ["CheckDay"] = date, ["NewDay"] = date,
             });
         Assert.Contains("Game/Text_DailyScore = 0/45", run.Output);
         Assert.Contains("Game/Text_DailyScore = 45/45", run.After("drag 天 平"));
